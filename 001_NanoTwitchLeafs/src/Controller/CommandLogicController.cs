@@ -1,0 +1,113 @@
+using NanoTwitchLeafs.Objects;
+using System;
+
+namespace NanoTwitchLeafs.Controller
+{
+    internal class CommandLogicController
+    {
+        private readonly Logger _logger;
+        private readonly AppSettings _appSettings;
+        private readonly TwitchController _twitchController;
+        private readonly CommandRepository _commandRepository;
+        private readonly NanoController _nanoController;
+        private DateTime lastChange;
+        private string lastChangeUser;
+        private const string CommandPrefix = "!";
+
+        public CommandLogicController(AppSettings settings, TwitchController twitchController, CommandRepository commandRepository, NanoController nanoController)
+        {
+            _logger = Logger.Instance;
+            _appSettings = settings;
+            _twitchController = twitchController;
+            _twitchController.OnChatMessageReceived += HandleCommand;
+            _commandRepository = commandRepository;
+            _nanoController = nanoController;
+            lastChange = DateTime.Now;
+        }
+
+        private void HandleCommand(string username, string message)
+        {
+            if (!message.StartsWith(CommandPrefix)) return;
+            if (message == "!nano help" && _appSettings.NanoSettings.CommandsEnabled)
+            {
+                var helpMessage = "Active Commands: ";
+                foreach (var cmd in _commandRepository.GetList())
+                {
+                    helpMessage += " [" + cmd.CMD + " - " + cmd.Points.ToString() + " Points]";
+                }
+                if (_appSettings.WhisperMode)
+                {
+                    _twitchController.SendWhisper(username, $"{helpMessage}");
+                }
+                else
+                {
+                    _twitchController.SendMessageToChat($"@{username}! {helpMessage}!");
+                }
+            }
+            else if (message == "!nano help" && !_appSettings.NanoSettings.CommandsEnabled)
+            {
+                if (_appSettings.WhisperMode)
+                {
+                    _twitchController.SendWhisper(username, $"Sorry. Commands are currently not enabled!");
+                }
+                else
+                {
+                    _twitchController.SendMessageToChat($"Sorry @{username}! Commands are currently not enabled!");
+                }
+            }
+            else
+            {
+                var cN = _commandRepository.GetByCommandName(message);
+                if (cN == null)
+                {
+                    _logger.WriteDebugMessage("[Nano][Warning] - Selected command was 'null'!");
+                    return;
+                }
+
+                if (cN != null && !_appSettings.NanoSettings.CommandsEnabled)
+                {
+                    if (_appSettings.WhisperMode)
+                    {
+                        _twitchController.SendWhisper(username, $"Sorry. Commands are currently not enabled!");
+                    }
+                    else
+                    {
+                        _twitchController.SendMessageToChat($"Sorry @{username}! Commands are currently not enabled!");
+                    }
+                }
+                else
+                {
+                    if (_appSettings.NanoSettings.CooldownEnabled)
+                    {
+                        if ((DateTime.Now - lastChange).TotalSeconds < _appSettings.NanoSettings.Cooldown)
+                        {
+                            _twitchController.SendMessageToChat($"Sorry @{username}! This is on Cooldown!");
+                            return;
+                        }
+                    }
+                    if (_appSettings.ArePointsEnabled)
+                    {
+                        var _mySqlController = new MySqlController(_appSettings.PointsDatabaseSettings.Url, _appSettings.PointsDatabaseSettings.DatabaseName, _appSettings.PointsDatabaseSettings.Username, _appSettings.PointsDatabaseSettings.Password);
+                        var currPoints = _mySqlController.Select(username);
+                        if (currPoints < cN.Points)
+                        {
+                            _twitchController.SendMessageToChat($"Sorry @{username}! You dont have enough Points to do that!");
+                            return;
+                        }
+                        else
+                        {
+                            var newPoints = currPoints - cN.Points;
+                            _mySqlController.UpdateValue(username, newPoints);
+                        }
+                    }
+                    if (cN.Type == "Effect")
+                    {
+                        _nanoController.SetEffect(cN.ValueEffect);
+                    }
+                    lastChange = DateTime.Now;
+                    lastChangeUser = username;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace NanoTwitchLeafs.Enums
+{
+    public enum CommandTypeEnum
+    {
+        Color,
+        Effect
+    }
+}

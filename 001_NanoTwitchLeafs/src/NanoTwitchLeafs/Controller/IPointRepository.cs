@@ -1,0 +1,10 @@
+using NanoTwitchLeafs.Objects;
+
+namespace NanoTwitchLeafs.Controller
+{
+    public interface IPointRepository
+    {
+        int GetPoints(string username);
+        void WritePoints(string username, int points);
+    }
+}

@@ -1,0 +1,7 @@
+namespace NanoTwitchLeafs.Objects
+{
+    public class EffectObject
+    {
+        public string select { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NanoTwitchLeafs.Common {
+    public class LicenseManagerFactory {
+        public LicenseManager Build(string keyPath) {
+            return new LicenseManager(keyPath);
+        }
+    }
+}
