@@ -85,7 +85,7 @@ namespace NanoTwitchLeafs.Controller
                             return;
                         }
                     }
-                    if (_appSettings.ArePointsEnabled)
+                    if (_appSettings.PointsDatabaseSettings.ArePointsEnabled)
                     {
                         var _mySqlController = new MySqlController(_appSettings.PointsDatabaseSettings.Url, _appSettings.PointsDatabaseSettings.DatabaseName, _appSettings.PointsDatabaseSettings.Username, _appSettings.PointsDatabaseSettings.Password);
                         var currPoints = _mySqlController.Select(username);

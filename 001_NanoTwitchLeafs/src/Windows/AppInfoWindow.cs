@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace NanoTwitchLeafs.Windows
+{
+    public class AppInfoWindow : Window
+    {
+    }
+}
