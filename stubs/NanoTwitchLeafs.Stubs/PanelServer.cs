@@ -1,5 +1,5 @@
 // Stand-in for a set of Nanoleaf panels: their local HTTP API on 127.0.0.1, with the auth token and the effects
-// it was started with. Lists the effects, selects one of them, and prints and keeps each change.
+// it was started with. Lists the effects, selects one of them or sets a colour, and prints and keeps each change.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -34,6 +34,10 @@ public sealed class PanelServer : IDisposable
     public int Port { get; }
     public string SelectedEffect { get; private set; }
 
+    public (int Hue, int Saturation, int Brightness) Color { get; private set; }
+
+    private static int Value(JsonElement state, string name) => state.GetProperty(name).GetProperty("value").GetInt32();
+
     private void Serve()
     {
         try
@@ -64,6 +68,11 @@ public sealed class PanelServer : IDisposable
                 if (_effects.Contains(name)) SelectedEffect = name;
                 else response.StatusCode = 404;
                 Console.WriteLine(response.StatusCode == 404 ? $"[panels] no effect '{name}'" : $"[panels] effect: {name}");
+                break;
+            case "PUT state":
+                var state = JsonDocument.Parse(body).RootElement;
+                Color = (Value(state, "hue"), Value(state, "sat"), Value(state, "brightness"));
+                Console.WriteLine($"[panels] colour: hue {Color.Hue}, saturation {Color.Saturation}, brightness {Color.Brightness}");
                 break;
             default:
                 response.StatusCode = 404;

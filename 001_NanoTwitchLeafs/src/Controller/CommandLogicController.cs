@@ -1,4 +1,5 @@
 using NanoTwitchLeafs.Objects;
+using NanoTwitchLeafs.Repositories;
 using System;
 
 namespace NanoTwitchLeafs.Controller
@@ -87,8 +88,11 @@ namespace NanoTwitchLeafs.Controller
                     }
                     if (_appSettings.PointsDatabaseSettings.ArePointsEnabled)
                     {
-                        var _mySqlController = new MySqlController(_appSettings.PointsDatabaseSettings.Url, _appSettings.PointsDatabaseSettings.DatabaseName, _appSettings.PointsDatabaseSettings.Username, _appSettings.PointsDatabaseSettings.Password);
-                        var currPoints = _mySqlController.Select(username);
+                        var pointsSettings = _appSettings.PointsDatabaseSettings;
+                        IPointRepository pointRepository = pointsSettings.IsSQLite
+                            ? (IPointRepository)new PointsRepository(pointsSettings.SQLitePath)
+                            : new MySqlController(pointsSettings.Url, pointsSettings.DatabaseName, pointsSettings.Username, pointsSettings.Password);
+                        var currPoints = pointRepository.GetPoints(username);
                         if (currPoints < cN.Points)
                         {
                             _twitchController.SendMessageToChat($"Sorry @{username}! You dont have enough Points to do that!");
@@ -97,12 +101,16 @@ namespace NanoTwitchLeafs.Controller
                         else
                         {
                             var newPoints = currPoints - cN.Points;
-                            _mySqlController.UpdateValue(username, newPoints);
+                            pointRepository.WritePoints(username, newPoints);
                         }
                     }
                     if (cN.Type == "Effect")
                     {
                         _nanoController.SetEffect(cN.ValueEffect);
+                    }
+                    else if (cN.Type == "Color")
+                    {
+                        _nanoController.SetColor(cN.ValueColor);
                     }
                     lastChange = DateTime.Now;
                     lastChangeUser = username;

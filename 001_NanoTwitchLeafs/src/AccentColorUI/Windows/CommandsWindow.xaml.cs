@@ -141,7 +141,7 @@ namespace NanoTwitchLeafs
         {
             var senderButton = (Button)sender;
             var buttonID = Convert.ToInt32(senderButton.Name.Split(_seperator, StringSplitOptions.None)[2]);
-            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.Index == buttonID);
+            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.DeletRowButton == senderButton);
 
             cmd_WrapPanel.Children.Remove(commandRow.TextBox);
             cmd_WrapPanel.Children.Remove(commandRow.TypeComboBox);
@@ -158,7 +158,7 @@ namespace NanoTwitchLeafs
         {
             var senderComboBox = (ComboBox)sender;
             var cmdID = Convert.ToInt32(senderComboBox.Name.Split(_seperator, StringSplitOptions.None)[2]);
-            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.Index == cmdID);
+            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.TypeComboBox == senderComboBox);
             var commandType = (ComboBoxItem)senderComboBox.SelectedValue;
             if (commandType.Content.Equals(CommandTypeEnum.Color.ToString()))
             {

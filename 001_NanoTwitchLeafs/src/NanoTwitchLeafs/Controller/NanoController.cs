@@ -42,6 +42,19 @@ namespace NanoTwitchLeafs.Controller
             Put("effects", new EffectObject { select = effect });
         }
 
+        /// <summary>
+        /// Sets a Color given as '#AARRGGBB' or '#RRGGBB' as Hue (0-360), Saturation and Brightness (0-100)
+        /// </summary>
+        public void SetColor(string color)
+        {
+            var rgb = Convert.ToUInt32(color.TrimStart('#'), 16);
+            double r = (rgb >> 16 & 0xFF) / 255.0, g = (rgb >> 8 & 0xFF) / 255.0, b = (rgb & 0xFF) / 255.0;
+            double max = Math.Max(r, Math.Max(g, b)), delta = max - Math.Min(r, Math.Min(g, b));
+            var hue = delta == 0 ? 0 : max == r ? 60 * ((g - b) / delta + 6) % 360 : max == g ? 60 * ((b - r) / delta + 2) : 60 * ((r - g) / delta + 4);
+            var saturation = max == 0 ? 0 : delta / max * 100;
+            Put("state", new { hue = new { value = (int)Math.Round(hue) }, sat = new { value = (int)Math.Round(saturation) }, brightness = new { value = (int)Math.Round(max * 100) } });
+        }
+
         private void Put(string path, object body)
         {
             var content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
