@@ -34,7 +34,7 @@ public sealed class ChatServer : IDisposable
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }
-        catch (SocketException) { }
+        catch (Exception e) when (e is SocketException or InvalidOperationException) { }
     }
 
     private void Serve(TcpClient client)

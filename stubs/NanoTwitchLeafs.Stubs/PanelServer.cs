@@ -44,7 +44,7 @@ public sealed class PanelServer : IDisposable
         {
             while (true) Handle(_listener.GetContext());
         }
-        catch (Exception e) when (e is HttpListenerException or ObjectDisposedException) { }
+        catch (Exception e) when (e is HttpListenerException or ObjectDisposedException or InvalidOperationException) { }
     }
 
     private void Handle(HttpListenerContext context)
