@@ -190,6 +190,11 @@ namespace NanoTwitchLeafs
 
         private void SaveCmd_Button_Click(object sender, RoutedEventArgs e)
         {
+            if (_commandUIRowObjects.Any(c => !int.TryParse(c.PointsTextBox.Text, out _)))
+            {
+                System.Windows.MessageBox.Show("Points must be a whole number. The commands were not saved.", "Commands");
+                return;
+            }
             _commandRepository.ClearAll();
             int i = 0;
             foreach (CommandUIRowObject commandUIRowObject in _commandUIRowObjects)
