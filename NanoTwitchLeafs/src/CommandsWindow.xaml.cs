@@ -21,7 +21,7 @@ namespace NanoTwitchLeafs
         private readonly CommandRepository _commandRepository;
         private readonly NanoController _nanoController;
         public List<CommandUIRowObject> _commandUIRowObjects = new List<CommandUIRowObject>();
-        private string[] _seperator = { "_" };
+        private string[] _separator = { "_" };
 
         public CommandsWindow(CommandRepository commandRepository, NanoController nanoController)
         {
@@ -96,7 +96,7 @@ namespace NanoTwitchLeafs
             if (_commandUIRowObjects.Count != 0)
             {
                 var lastItem = _commandUIRowObjects.Last();
-                index = Convert.ToInt32(lastItem.TextBox.Name.Split(_seperator, StringSplitOptions.None)[2]);
+                index = Convert.ToInt32(lastItem.TextBox.Name.Split(_separator, StringSplitOptions.None)[2]);
                 index++;
             }
             else
@@ -140,14 +140,14 @@ namespace NanoTwitchLeafs
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
             var senderButton = (Button)sender;
-            var buttonID = Convert.ToInt32(senderButton.Name.Split(_seperator, StringSplitOptions.None)[2]);
-            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.DeletRowButton == senderButton);
+            var buttonID = Convert.ToInt32(senderButton.Name.Split(_separator, StringSplitOptions.None)[2]);
+            var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.DeleteRowButton == senderButton);
 
             cmd_WrapPanel.Children.Remove(commandRow.TextBox);
             cmd_WrapPanel.Children.Remove(commandRow.TypeComboBox);
             cmd_WrapPanel.Children.Remove(commandRow.EffectComboBox);
             cmd_WrapPanel.Children.Remove(commandRow.ColorPicker);
-            cmd_WrapPanel.Children.Remove(commandRow.DeletRowButton);
+            cmd_WrapPanel.Children.Remove(commandRow.DeleteRowButton);
             cmd_WrapPanel.Children.Remove(commandRow.PointsTextBox);
             _commandUIRowObjects.Remove(commandRow);
 
@@ -157,7 +157,7 @@ namespace NanoTwitchLeafs
         private void type_ComboBoxSelectionChanged(object sender, EventArgs e)
         {
             var senderComboBox = (ComboBox)sender;
-            var cmdID = Convert.ToInt32(senderComboBox.Name.Split(_seperator, StringSplitOptions.None)[2]);
+            var cmdID = Convert.ToInt32(senderComboBox.Name.Split(_separator, StringSplitOptions.None)[2]);
             var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.TypeComboBox == senderComboBox);
             var commandType = (ComboBoxItem)senderComboBox.SelectedValue;
             if (commandType.Content.Equals(CommandTypeEnum.Color.ToString()))

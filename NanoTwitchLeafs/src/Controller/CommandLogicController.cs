@@ -58,14 +58,14 @@ namespace NanoTwitchLeafs.Controller
             }
             else
             {
-                var cN = _commandRepository.GetByCommandName(message);
-                if (cN == null)
+                var command = _commandRepository.GetByCommandName(message);
+                if (command == null)
                 {
                     _logger.WriteDebugMessage("[Nano][Warning] - Selected command was 'null'!");
                     return;
                 }
 
-                if (cN != null && !_appSettings.NanoSettings.CommandsEnabled)
+                if (command != null && !_appSettings.NanoSettings.CommandsEnabled)
                 {
                     if (_appSettings.WhisperMode)
                     {
@@ -93,24 +93,24 @@ namespace NanoTwitchLeafs.Controller
                             ? (IPointRepository)new PointsRepository(pointsSettings.SQLitePath)
                             : new MySqlController(pointsSettings.Url, pointsSettings.DatabaseName, pointsSettings.Username, pointsSettings.Password);
                         var currPoints = pointRepository.GetPoints(username);
-                        if (currPoints < cN.Points)
+                        if (currPoints < command.Points)
                         {
                             _twitchController.SendMessageToChat($"Sorry @{username}! You dont have enough Points to do that!");
                             return;
                         }
                         else
                         {
-                            var newPoints = currPoints - cN.Points;
+                            var newPoints = currPoints - command.Points;
                             pointRepository.WritePoints(username, newPoints);
                         }
                     }
-                    if (cN.Type == "Effect")
+                    if (command.Type == "Effect")
                     {
-                        _nanoController.SetEffect(cN.ValueEffect);
+                        _nanoController.SetEffect(command.ValueEffect);
                     }
-                    else if (cN.Type == "Color")
+                    else if (command.Type == "Color")
                     {
-                        _nanoController.SetColor(cN.ValueColor);
+                        _nanoController.SetColor(command.ValueColor);
                     }
                     lastChange = DateTime.Now;
                     lastChangeUser = username;

@@ -5,7 +5,7 @@ namespace NanoTwitchLeafs.Objects
 {
     public class CommandUIRowObject
     {
-        public CommandUIRowObject(int index, TextBox textBox, ComboBox typeComboBox, ColorPicker colorPicker, ComboBox effectComboBox, TextBox pointsTextBox, Button deletRowButton)
+        public CommandUIRowObject(int index, TextBox textBox, ComboBox typeComboBox, ColorPicker colorPicker, ComboBox effectComboBox, TextBox pointsTextBox, Button deleteRowButton)
         {
             Index = index;
             TextBox = textBox;
@@ -13,7 +13,7 @@ namespace NanoTwitchLeafs.Objects
             ColorPicker = colorPicker;
             EffectComboBox = effectComboBox;
             PointsTextBox = pointsTextBox;
-            DeletRowButton = deletRowButton;
+            DeleteRowButton = deleteRowButton;
         }
 
         public int Index { get; set; }
@@ -22,6 +22,6 @@ namespace NanoTwitchLeafs.Objects
         public ColorPicker ColorPicker { get; }
         public ComboBox EffectComboBox { get; }
         public TextBox PointsTextBox { get; }
-        public Button DeletRowButton { get; }
+        public Button DeleteRowButton { get; }
     }
 }
