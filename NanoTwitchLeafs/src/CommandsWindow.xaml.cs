@@ -157,7 +157,6 @@ namespace NanoTwitchLeafs
         private void type_ComboBoxSelectionChanged(object sender, EventArgs e)
         {
             var senderComboBox = (ComboBox)sender;
-            var cmdID = Convert.ToInt32(senderComboBox.Name.Split(_separator, StringSplitOptions.None)[2]);
             var commandRow = _commandUIRowObjects.FirstOrDefault(c => c.TypeComboBox == senderComboBox);
             var commandType = (ComboBoxItem)senderComboBox.SelectedValue;
             if (commandType.Content.Equals(CommandTypeEnum.Color.ToString()))

@@ -38,7 +38,7 @@ namespace NanoTwitchLeafs.Controller
                 }
                 if (_appSettings.WhisperMode)
                 {
-                    _twitchController.SendWhisper(username, $"{helpMessage}");
+                    _twitchController.SendWhisper(username, helpMessage);
                 }
                 else
                 {
@@ -49,7 +49,7 @@ namespace NanoTwitchLeafs.Controller
             {
                 if (_appSettings.WhisperMode)
                 {
-                    _twitchController.SendWhisper(username, $"Sorry. Commands are currently not enabled!");
+                    _twitchController.SendWhisper(username, "Sorry. Commands are currently not enabled!");
                 }
                 else
                 {
@@ -65,11 +65,11 @@ namespace NanoTwitchLeafs.Controller
                     return;
                 }
 
-                if (command != null && !_appSettings.NanoSettings.CommandsEnabled)
+                if (!_appSettings.NanoSettings.CommandsEnabled)
                 {
                     if (_appSettings.WhisperMode)
                     {
-                        _twitchController.SendWhisper(username, $"Sorry. Commands are currently not enabled!");
+                        _twitchController.SendWhisper(username, "Sorry. Commands are currently not enabled!");
                     }
                     else
                     {

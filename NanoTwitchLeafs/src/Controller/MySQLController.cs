@@ -138,7 +138,7 @@ namespace NanoTwitchLeafs.Controller
                 return 0;
             }
 
-            var returnValue = Convert.ToInt32(values[0]);
+            var returnValue = values[0];
             _logger.Debug("[MySql] Return Points ...");
             return returnValue;
         }
